@@ -5,6 +5,7 @@ using System.Reflection;
 using System.Resources;
 using System.Windows.Forms;
 using System.Collections.Generic;
+using System.Globalization;
 
 namespace Runner
 {
@@ -80,7 +81,7 @@ namespace Runner
                     MessageBox.Show(String.Format("No Resources found in '{0}'.",
                                                  asm.GetName().Name));
                 }
-                var buffer = resource.GetObject(resourceKey);
+                var buffer = resource.GetObject(resourceKey, CultureInfo.InvariantCulture);
                 if (buffer == null)
                 {
                     MessageBox.Show(String.Format("No '{0}' found in '{1}'.",

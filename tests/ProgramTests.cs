@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
@@ -29,6 +30,7 @@ namespace Runner.Tests
                 }
             };
 
+            CultureInfo.CurrentUICulture = new CultureInfo("en-US");
             program.GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { new string[0] });
 
             Assert.Equal("SMath.Viewer.Viewer", first.GetType().FullName);
