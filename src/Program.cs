@@ -86,6 +86,7 @@ namespace Runner
                 {
                     MessageBox.Show(String.Format("No '{0}' found in '{1}'.",
                                                  resourceKey, asm.GetName().Name));
+                    return null;
                 }
                 var data = Decompress((byte[])buffer);
 

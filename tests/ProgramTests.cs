@@ -48,6 +48,11 @@ namespace Runner.Tests
                 Assert.Equal(names[i + 1], old.GetName().Name);
                 Assert.Same(Resolve(names[i + 1]), old);
             }
+
+            EventHandler closeMessage = (sender, e) => { foreach (Form form in Application.OpenForms) { form.Close(); return; } };
+            Application.Idle += closeMessage;
+            Assert.Null(Resolve("Missing"));
+            Application.Idle -= closeMessage;
         }
     }
 }
