@@ -45,8 +45,7 @@ namespace Runner
             lock (locker)
             {
 
-                var info = new AssemblyName(e.Name);
-                string resourceKey = info.Name + ".dll";
+                string resourceKey = new AssemblyName(e.Name).Name + ".dll";
 
 
                 // Old library names are mapped to the current resource names; the cache is keyed
@@ -88,9 +87,7 @@ namespace Runner
                                                  resourceKey, asm.GetName().Name));
                     return null;
                 }
-                var data = Decompress((byte[])buffer);
-
-                var ret = Assembly.Load(data);
+                var ret = Assembly.Load(Decompress((byte[])buffer));
                 // Only successful loads are cached; if the resource is missing or fails to load,
                 // the next request tries again.
                 assemblies.Add(resourceKey, ret);
